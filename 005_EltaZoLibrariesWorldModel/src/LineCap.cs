@@ -1,0 +1,12 @@
+namespace EltaZo.Libraries.WorldModel
+{
+	/// <summary>
+	/// How line ends are drawn.
+	/// </summary>
+	public enum LineCap
+	{
+		Ractangular,
+		Round,
+		Spiky
+	}
+}

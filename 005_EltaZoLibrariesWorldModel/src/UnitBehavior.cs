@@ -1,0 +1,11 @@
+namespace EltaZo.Libraries.WorldModel
+{
+	/// <summary>
+	/// How a unit responds to enemies.
+	/// </summary>
+	public enum UnitBehavior
+	{
+		Deffensive,
+		Offensive
+	}
+}
