@@ -11,7 +11,7 @@ using System.Collections.Generic;
 /// </summary>
 public class WorldData : ISerializable
 {
-  private DevelopmentMap _buyedDevelopments = [];
+  private DevelopmentMap _buyedDevelopments = new();
 
   // Currently set layer to view and to repair/build with drag
   private int _currentLayer;

@@ -2,30 +2,38 @@ namespace EltaZo.Libraries.Infrastructure
 {
     public enum Animation
     {
-        Idle,
-        Moving1,
-        Moving2,
-        Moving3,
-        Moving4,
-        Reloading1,
-        Reloading2,
-        Reloading3,
-        Reloading4,
-        Reloading5,
-        Hitting,
-        Dying
+        Neutral,
+        NormalUp,
+        NormalDown,
+        NormalRight,
+        NormalLeft,
+        AttackUp,
+        AttackDown,
+        AttackRight,
+        AttackLeft,
+        Attack,
+        Charge,
+        Die,
+        WheelRoll,
+        MeleeAttackTarget,
+        RangedAttackTarget,
+        MeleeAttackLeft,
+        MeleeAttackRight,
+        MeleeAttackTop
     }
 
     /// <summary>
-    /// Coarse grouping of Animation; Moving covers Moving1 to Moving4, and Reloading covers
-    /// Reloading1 to Reloading5.
+    /// Coarse grouping of Animation; Normal covers NormalUp to NormalLeft, and Attack covers
+    /// AttackUp to Attack.
     /// </summary>
     public enum AnimationGroup
     {
-        Idle,
-        Moving,
-        Reloading,
-        Hitting,
-        Dying
+        Neutrual,
+        Normal,
+        Attack,
+        Charge,
+        Die,
+        SwordFighter,
+        Spear
     }
 }

@@ -7,6 +7,7 @@ namespace EltaZo.Libraries.Infrastructure
     {
         None = 0,
         Right = 1,
-        Left = 2
+        Left = 2,
+        Bottom = 3
     }
 }

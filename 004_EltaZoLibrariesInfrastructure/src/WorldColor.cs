@@ -25,6 +25,7 @@ namespace EltaZo.Libraries.Infrastructure
         Brown = 17,
         Violet = 18,
         DeepSkyBlue = 19,
+        None = 20,
 
     }
 }

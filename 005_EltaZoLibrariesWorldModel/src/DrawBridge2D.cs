@@ -149,14 +149,14 @@ namespace EltaZo.Libraries.WorldModel
 
         protected void OpenTimerElapsed()
         {
-            // Orientation3 swings the other way. At 0.03 rad per 30 ms step, π/2 takes about 53
-            // steps, roughly 1.6 s.
-            var orientationFactor = Orientation == Orientation.Orientation3 ? -1 : 1;
+            // A bridge facing left swings the other way. At 0.03 rad per 30 ms step, π/2 takes
+            // about 53 steps, roughly 1.6 s.
+            var orientationFactor = Orientation == Orientation.Left ? -1 : 1;
             CurrentAngle += orientationFactor * 0.03f;
             var targetAngle = orientationFactor * (float)(Math.PI/2);
             // An overshoot is clamped to exactly ±π/2, and only then is Opened raised.
-            if (Orientation == Orientation.Orientation3 && CurrentAngle < targetAngle || 
-                Orientation != Orientation.Orientation3 && CurrentAngle > targetAngle)
+            if (Orientation == Orientation.Left && CurrentAngle < targetAngle || 
+                Orientation != Orientation.Left && CurrentAngle > targetAngle)
             {
                 CurrentAngle = targetAngle;
                 OpenTimer.Stop();
@@ -209,11 +209,11 @@ namespace EltaZo.Libraries.WorldModel
         protected void CloseTimerElapsed()
         {
             // Closing is faster, at 0.05 rad per step: about 32 steps from π/2.
-            var orientationFactor = Orientation == Orientation.Orientation3 ? 1 : -1;
+            var orientationFactor = Orientation == Orientation.Left ? 1 : -1;
             CurrentAngle += orientationFactor * 0.05f;
             var angle = 0;
-            if (Orientation == Orientation.Orientation3 && CurrentAngle > angle ||
-                Orientation != Orientation.Orientation3 && CurrentAngle < angle)
+            if (Orientation == Orientation.Left && CurrentAngle > angle ||
+                Orientation != Orientation.Left && CurrentAngle < angle)
             {
                 // On reaching 0 the bridge is reset to its original angle and position, so no
                 // rounding error from the steps is left over.

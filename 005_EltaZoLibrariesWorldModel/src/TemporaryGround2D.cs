@@ -16,7 +16,7 @@ namespace EltaZo.Libraries.WorldModel
         }
 
         public TemporaryGround2D(PointF2D position, int layer)
-            : base(position, layer)
+            : base(position, layer, null)
         {
             Destroyable = false;
             Dimension = new SizeF2D(30, 30);

@@ -153,14 +153,14 @@ namespace Server.Model
 					return;
 				}
 
-				// Any disagreement among players turns the result into Next; otherwise the calling
+				// Any disagreement among players turns the result into None; otherwise the calling
 				// player's own change is broadcast.
 				var first = _lockStepTurnChange.Values.First();
 
-				// Wenn ein Spieler was anderes will also alle, ansonsten auf Next setzen
+				// Wenn ein Spieler was anderes will also alle, ansonsten auf None setzen
 				if (_lockStepTurnChange.Values.Any(v => v != first))
 				{
-					change = TurnChange.Next;
+					change = TurnChange.None;
 				}
 
 				foreach (var networkPlayer in GetNetworkPlayersSave())

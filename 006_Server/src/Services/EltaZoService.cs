@@ -182,10 +182,10 @@ namespace Server.Services {
           var mystings = BlobStorageHelper.Load(FileNameHighScores, _traceSource, _useLocalStorage);
 
           switch (gameMode) {
-            case GameMode.Singleplayer:
+            case GameMode.Battle:
               HighscoreHelper.UpdateSingleplayer(entry, mystings);
               break;
-            case GameMode.DeathMatch:
+            case GameMode.Deathmatch:
               var clientVersion = HighscoreHelper.GetVersion(entry);
               if (VersionValidator.GreaterOrEqual(clientVersion, "2.2.7"))
                 HighscoreHelper.UpdateDeathMatch(entry, mystings);
