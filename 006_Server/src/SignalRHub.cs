@@ -23,6 +23,14 @@ namespace Server {
       _eltaZoService.SetSupervisor(Clients.Caller);
     }
 
+    public void GetState() {
+      _eltaZoService.GetState(Clients.Caller);
+    }
+
+    public void SetServiceMode(bool serviceMode) {
+      _eltaZoService.SetServiceMode(serviceMode);
+    }
+
     public void GetWaitingPlayerCount(List<PlayerDto> config, string password) {
       _eltaZoService.GetWaitingPlayerCount(Clients.Caller, config, password);
     }
