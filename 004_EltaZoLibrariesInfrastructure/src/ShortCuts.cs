@@ -8,17 +8,13 @@ namespace EltaZo.Libraries.Infrastructure
     /// </summary>
     public class ShortCuts
     {
-        /// <summary>
-        /// "Enter" is capitalised, but lookups lower-case the key first, so this entry is never
-        /// matched by GetCommand.
-        /// </summary>
         private static readonly Dictionary<string, string> Map = new Dictionary<string, string>
         {
             { "c", "Pause" },
             { "space", "ShowMap" },
             { "ctrl+s", "SaveGame" },
             { "ctrl+l", "OpenBook" },
-            { "Enter", "Chat" },
+            { "enter", "Chat" },
             { "w", "Build_Wall" },
             { "d", "Build_DrawBridge" },
             { "n", "Build_Merlon" },
