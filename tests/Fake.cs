@@ -1,4 +1,6 @@
 using System.Reflection;
+using System.Text;
+using EltaZo.Libraries.Common.Persistence;
 
 namespace EltaZo.Tests;
 
@@ -34,18 +36,18 @@ public class Fake : DispatchProxy
 /// </summary>
 public static class Xml
 {
-    public static string Save<T>(T obj) where T : EltaZo.Libraries.Common.Persistence.ISerializable
+    public static string Save<T>(T obj) where T : ISerializable
     {
-        var writer = new EltaZo.Libraries.Common.Persistence.SerializingContext();
+        var writer = new SerializingContext();
         writer.Serialize("Root", ref obj);
         writer.Close();
         return writer.XmlData;
     }
 
-    public static T Load<T>(string xml, T? into = default) where T : EltaZo.Libraries.Common.Persistence.ISerializable, new()
+    public static T Load<T>(string xml, T? into = default) where T : ISerializable, new()
     {
         var obj = into ?? new T();
-        obj.Serialize(new EltaZo.Libraries.Common.Persistence.DeserializingContext(new MemoryStream(System.Text.Encoding.Unicode.GetBytes(xml))));
+        obj.Serialize(new DeserializingContext(new MemoryStream(Encoding.Unicode.GetBytes(xml))));
         return obj;
     }
 }
