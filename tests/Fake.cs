@@ -6,13 +6,15 @@ namespace EltaZo.Tests;
 
 /// <summary>
 /// Records the calls made through an interface the game client hands in, and answers them with
-/// the values set in Returns, a completed task or null.
+/// the values set in Returns, a completed task or null; the methods named in Throws throw.
 /// </summary>
 public class Fake : DispatchProxy
 {
     public List<(string Name, object?[] Args)> Calls { get; } = new();
 
     public Dictionary<string, object> Returns { get; } = new();
+
+    public HashSet<string> Throws { get; } = new();
 
     public static (T Proxy, Fake Fake) Create<T>() where T : class
     {
@@ -25,6 +27,8 @@ public class Fake : DispatchProxy
     protected override object? Invoke(MethodInfo? method, object?[]? args)
     {
         Calls.Add((method!.Name, args ?? []));
+        if (Throws.Contains(method.Name))
+            throw new InvalidOperationException(method.Name);
         if (Returns.TryGetValue(method.Name, out var value))
             return value;
         return method.ReturnType == typeof(Task) ? Task.CompletedTask : null;

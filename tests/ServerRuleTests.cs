@@ -61,6 +61,24 @@ public class ServerRuleTests
     }
 
     [Fact]
+    public void StartAndLeaveReachEveryPlayerWhenOneCallbackFails()
+    {
+        var failing = AddPlayer(0);
+        var other = AddPlayer(1);
+        AddPlayer(2);
+        failing.Throws.UnionWith(["OnStartGame", "OnPlayerLeft"]);
+        var players = _game.GetNetworkPlayersSave();
+
+        _game.Start(new OnStartDto(), new TraceSource("test"));
+        Assert.Single(other.CallsTo("OnStartGame"));
+        Assert.IsType<InvalidOperationException>(players[0].CommunicationException);
+
+        _game.RemovePlayer(players[2]);
+        Assert.Equal(2, Assert.Single(other.CallsTo("OnPlayerLeft"))[0]);
+        Assert.Equal(2, _game.ConnectedPlayersCount);
+    }
+
+    [Fact]
     public void VersionsCompareByTheirFirstThreeNumbers()
     {
         Assert.True(VersionValidator.GreaterOrEqual("2.10.0", "2.9.9"));

@@ -1,9 +1,11 @@
 using System.Collections.Concurrent;
+using System.Collections.ObjectModel;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading.Channels;
 using EltaZo.Libraries.Data.DataTransferObjects;
 using EltaZo.Libraries.Infrastructure;
+using Microsoft.AspNetCore.SignalR;
 using Microsoft.AspNetCore.SignalR.Client;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
@@ -115,6 +117,11 @@ public sealed class ServerTests : IAsyncLifetime
         Assert.True((await carol.Next<OnPrepareDto>("OnPrepareGame")).WaitingForEnemy);
         await carol.Connection.InvokeAsync("GetWaitingPlayerCount", Config(), "other");
         Assert.Equal(1, await carol.Next<int>("OnGetWaitingPlayerCount"));
+
+        // The type names in a message may only name the data transfer objects.
+        var prepare = Prepare("Dave", 20, "third");
+        prepare.PlayerConfig = new Collection<PlayerDto>(Config());
+        await Assert.ThrowsAsync<HubException>(() => carol.Connection.InvokeAsync("PrepareGame", prepare));
     }
 
     [Fact]

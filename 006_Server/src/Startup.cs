@@ -1,5 +1,6 @@
 namespace Server {
   using EltaZo.Libraries.Data;
+  using Helper;
   using Interfaces;
   using Microsoft.AspNetCore.Builder;
   using Microsoft.AspNetCore.Hosting;
@@ -14,7 +15,10 @@ namespace Server {
     // This method gets called by the runtime. Use this method to add services to the container.
     public void ConfigureServices(IServiceCollection services) {
       services.AddSignalR()
-        .AddNewtonsoftJsonProtocol(opts => { opts.PayloadSerializerSettings.TypeNameHandling = TypeNameHandling.Auto; });
+        .AddNewtonsoftJsonProtocol(opts => {
+          opts.PayloadSerializerSettings.TypeNameHandling = TypeNameHandling.Auto;
+          opts.PayloadSerializerSettings.SerializationBinder = new DtoSerializationBinder();
+        });
       services.AddSingleton<IEltaZoService, EltaZoService>();
     }
 

@@ -62,7 +62,14 @@ namespace Server.Model
 				// The same DTO is reused and mutated per player, so each callback sees its own
 				// number at call time.
 				onStartData.PlayerNumber = networkPlayer.Number;
-				networkPlayer.Callback.OnStartGame(onStartData);
+				try
+				{
+					networkPlayer.Callback.OnStartGame(onStartData);
+				}
+				catch (Exception e)
+				{
+					networkPlayer.CommunicationException = e;
+				}
 			}
 		}
 
@@ -219,7 +226,14 @@ namespace Server.Model
 			{
 				if (networkPlayer != leftPlayer && !networkPlayer.ConnectionLost)
 				{
-					networkPlayer.Callback.OnPlayerLeft(leftPlayer.Number);
+					try
+					{
+						networkPlayer.Callback.OnPlayerLeft(leftPlayer.Number);
+					}
+					catch (Exception e)
+					{
+						networkPlayer.CommunicationException = e;
+					}
 				}
 			}
 		}

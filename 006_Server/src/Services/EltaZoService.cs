@@ -49,6 +49,11 @@ namespace Server.Services {
         RemoveOldGames();
         RemoveLeftGames();
 
+        if (_today < DateTime.Today) {
+          _gamesCreatedToday = 0;
+          _gamesStartedToday = 0;
+          _today = DateTime.Today;
+        }
 
         var callbackPlayer = GetPlayer(connectionId, callback, prepareDto);
         if (_serviceMode) {
@@ -79,12 +84,6 @@ namespace Server.Services {
         var startData = CreateCallbackStartData(game);
         game.Start(startData, _traceSource);
         _gamesStartedToday++;
-
-        if (_today < DateTime.Today) {
-          _gamesCreatedToday = 0;
-          _gamesStartedToday = 0;
-          _today = DateTime.Today;
-        }
       } catch (Exception ex) {
         SupervisorFeedback("PrepareGame failed: " + ex.Message);
         _traceSource.TraceEvent(TraceEventType.Error, 0, ex.ToString());
@@ -229,9 +228,11 @@ namespace Server.Services {
 
     public void AddDonation(string entry) {
       try {
-        var mystings = BlobStorageHelper.Load(FileNameDonations, _traceSource, _useLocalStorage);
-        mystings.Add(entry);
-        BlobStorageHelper.Save(FileNameDonations, mystings, _traceSource, _useLocalStorage);
+        lock (BlobStorageHelper.BlobLockObject) {
+          var mystings = BlobStorageHelper.Load(FileNameDonations, _traceSource, _useLocalStorage);
+          mystings.Add(entry);
+          BlobStorageHelper.Save(FileNameDonations, mystings, _traceSource, _useLocalStorage);
+        }
       } catch (Exception ex) {
         SupervisorFeedback("AddDonation failed: " + ex.Message);
         _traceSource.TraceEvent(TraceEventType.Error, 0, ex.ToString());
@@ -255,7 +256,7 @@ namespace Server.Services {
       try {
         var count = 0;
 
-        var game = _games.FirstOrDefault(g => Equals(g.PlayerConfig, playerConfig) && g.Password == password);
+        var game = _games.FirstOrDefault(g => !g.Started && Equals(g.PlayerConfig, playerConfig) && g.Password == password);
         if (game != null)
           count = game.GetNetworkPlayersSave().Count;
 
