@@ -1,5 +1,6 @@
 using System.Globalization;
 using EltaZo.Libraries.Common;
+using EltaZo.Libraries.Common.Persistence;
 using EltaZo.Libraries.Data;
 using EltaZo.Libraries.GeometryModel;
 using EltaZo.Libraries.Infrastructure;
@@ -38,6 +39,41 @@ public class CommonTests
         Assert.Same(loaded.Players[0], loaded.Myself);
         Assert.Equal(("Blue", WorldColor.DeepSkyBlue), (loaded.Myself!.Name, loaded.Myself.Color));
         Assert.True(loaded.Players[1]!.Gaia);
+    }
+
+    /// <summary>
+    /// Generic, so its type name holds a backtick; its members are saved through an interface.
+    /// </summary>
+    private sealed class Holder<T> : ISerializable
+    {
+        public ISerializable? Item;
+        public List<ISerializable?> Items = [];
+        public Dictionary<int, List<string?>> Names = [];
+        public Dictionary<int, XnaTimer[]>? Timers;
+
+        public void Serialize(ISerializingContext context)
+        {
+            context.Serialize("Item", ref Item);
+            context.Serialize("Items", ref Items);
+            context.Serialize("Names", ref Names);
+            context.Serialize("Timers", ref Timers);
+        }
+    }
+
+    [Fact]
+    public void SerializerSavesItemsThroughInterfacesAndSkipsNullEntries()
+    {
+        var timer = new XnaTimer { Interval = 7 };
+        var holder = new Holder<int> { Item = timer, Items = [timer, null, new Holder<string>()], Names = new() { [1] = ["a", null, "b"] } };
+
+        var loaded = Xml.Load<Holder<int>>(Xml.Save(holder));
+
+        Assert.Equal(7, Assert.IsType<XnaTimer>(loaded.Item).Interval);
+        Assert.Equal(2, loaded.Items.Count);
+        Assert.Same(loaded.Item, loaded.Items[0]);
+        Assert.IsType<Holder<string>>(loaded.Items[1]);
+        Assert.Equal(["a", "b"], loaded.Names[1]);
+        Assert.Empty(loaded.Timers!);
     }
 
     [Fact]
@@ -109,7 +145,9 @@ public class CommonTests
         Assert.False(Compare.SmallerOrEqual(1.1f, 1f));
         Assert.False(Compare.IsGraterZero(1e-9f));
         Assert.True(Compare.IsLessZero(-0.5f));
-        Assert.True(Compare.IsLess(3, 3));
+        Assert.False(Compare.IsLess(3, 3));
+        Assert.False(Compare.IsLess(3f, 3f));
+        Assert.True(Compare.IsLess(2, 3));
         Assert.False(Compare.IsGrater(3, 3));
         Assert.True(Compare.IsGrater(4, 3));
         Assert.True(Compare.IsLess(2.5f, 3f));

@@ -97,7 +97,11 @@ public class DataTests
     public void LoadedGamesApplyToTheLiveGame()
     {
         var loaded = NewGame();
-        loaded.WorldData!.CurrentLayer = 2;
+        var ground = new Ground2D(PointF2D.Zero, 0);
+        var wall = new Wall2D(new PointF2D(0, 30), _red, 0, 0);
+        loaded.WorldData!.Items!.Add(ground);
+        loaded.WorldData.ItemsToAdd!.Add(wall);
+        loaded.WorldData.CurrentLayer = 2;
         loaded.WorldData.BuyedDevelopments.Add(_red, ButtonSprites.DevelopLongBow);
         loaded.MapData!.MapVisible = true;
         loaded.GameState!.Level = 5;
@@ -113,6 +117,8 @@ public class DataTests
         live.MapData!.MapVisibleChanged += _ => events.Add("map");
         live.GameState!.SpeedFactorChanged += _ => events.Add("speed");
         var liveAi = live.AiData!;
+        var liveItems = live.WorldData.Items!;
+        liveItems.Add(new Ground2D(PointF2D.Zero, 1));
 
         live.ApplyData(loaded);
 
@@ -123,6 +129,9 @@ public class DataTests
         Assert.Equal([_blue, _red], live.PlayerConfig.Players);
         Assert.Same(liveAi, live.AiData);
         Assert.Single(liveAi);
+        Assert.Same(liveItems, live.WorldData.Items);
+        Assert.Same(ground, Assert.Single(liveItems));
+        Assert.Same(wall, Assert.Single(live.WorldData.ItemsToAdd!));
     }
 
     [Fact]
@@ -177,7 +186,7 @@ public class DataTests
         Assert.Equal(picks, Enumerable.Range(0, 6).Select(_ => config.GetRandomEnemy(_red)));
         Assert.All(picks, p => Assert.Equal(0, p!.Team));
         Assert.Same(_red, config.GetRandomEnemy(_blue));
-        Assert.Throws<ArgumentOutOfRangeException>(() => new PlayerConfig().GetRandomEnemy(_blue));
+        Assert.Null(new PlayerConfig().GetRandomEnemy(_blue));
     }
 
     [Fact]

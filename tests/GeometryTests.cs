@@ -52,7 +52,9 @@ public class GeometryTests
 
         var rotated = new Line2D(1, 1, 3, 1).RotateTo(Math.PI / 2);
         Near(new PointF2D(1, 1), rotated.Start);
-        Near(new PointF2D(1, 3), rotated.End);
+        Near(new PointF2D(1, -1), rotated.End);
+        var sloped = new Line2D(1, 1, 4, 3);
+        Near(sloped.End, sloped.RotateTo(sloped.Angle).End);
 
         Assert.Equal(5, new Line2D(0, 0, 3, 4).Length, 4);
         Assert.Equal(Math.PI / 4, new Line2D(0, 0, 1, -1).Angle, 4);
@@ -85,7 +87,8 @@ public class GeometryTests
         Assert.True(new SizeF2D(-2, 8) == new SizeF2D(2, 8).MirrorAt(0));
         Assert.True(new SizeF2D(7, 9) == size + new SizeF2D(1, 1));
         Assert.True(SizeF2D.Empty == SizeF2D.Empty);
-        Assert.True(SizeF2D.Empty != SizeF2D.Empty);
+        Assert.False(SizeF2D.Empty != SizeF2D.Empty);
+        Assert.True(SizeF2D.Empty != SizeF2D.Zero);
 
         var scaled = new Size2D(2, 3) * 3;
         Assert.Equal((6, 9), (scaled.X, scaled.Y));

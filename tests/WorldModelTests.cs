@@ -1,3 +1,4 @@
+using EltaZo.Libraries.Data;
 using EltaZo.Libraries.GeometryModel;
 using EltaZo.Libraries.Infrastructure;
 using EltaZo.Libraries.WorldModel;
@@ -34,6 +35,15 @@ public class WorldModelTests
         arrow.LiveTimeElapsed += _ => expired++;
         Assert.Equal(new PointF2D(400, 34), arrow.Position);
         Assert.Equal(Orientation.Left, arrow.Orientation);
+
+        // Turning right by way of None mirrors hit lines and attack point once, as a direct turn does.
+        var turned = new Stone2D(arrow.Position, archer, 2.6f, _red, 0.5f, 0);
+        var direct = new Stone2D(arrow.Position, archer, 2.6f, _red, 0.5f, 0);
+        turned.Orientation = Orientation.None;
+        turned.Orientation = Orientation.Right;
+        direct.Orientation = Orientation.Right;
+        Assert.Equal(direct.HittableLines, turned.HittableLines);
+        Assert.Equal(direct.RelativeAttackPoint, turned.RelativeAttackPoint);
 
         Run(arrow, 200);
         // Ten steps of 20 ms: the speed grows by the acceleration times the total flight time.
@@ -94,6 +104,15 @@ public class WorldModelTests
         Assert.True(gate.IsClosed);
         Assert.Equal(30, gate.Position.Y);
         Assert.Equal(["opening", "opened", "closing", "closed"], events);
+
+        // A gate saved while it opens goes on opening after a load.
+        gate.Open(30);
+        Run(gate, 100);
+        var loaded = (Gate2D)Xml.Load<WorldData>(Xml.Save(new WorldData { Items = [ground] })).Items![0].AttachedItems[0];
+        loaded.OnGameLoaded();
+        Run(loaded, 400);
+        Assert.True(loaded.IsOpen);
+        Assert.Equal(60, loaded.Position.Y);
     }
 
     [Fact]
@@ -138,6 +157,22 @@ public class WorldModelTests
         Assert.True(bridge.IsClosed);
         Assert.Equal(0, bridge.AngleRad);
         Assert.Equal(new PointF2D(130, 30), bridge.Position);
+
+        // Attached again, the bridge shifts its unrotated pose once per move.
+        wall.Detach(bridge);
+        wall.Attach(bridge);
+        bridge.SetPosition(new PointF2D(140, 30));
+        Assert.Equal(new PointF2D(140, 30), bridge.OriginalPosition);
+
+        // A bridge saved while it opens goes on opening after a load, and still follows moves.
+        bridge.Open(30);
+        Run(bridge, 300, 30);
+        var loaded = (DrawBridge2D)Xml.Load<WorldData>(Xml.Save(new WorldData { Items = [wall] })).Items![0].AttachedItems[0];
+        loaded.OnGameLoaded();
+        loaded.ParentItem.SetPosition(new PointF2D(90, 30));
+        Assert.Equal(new PointF2D(130, 30), loaded.OriginalPosition);
+        Run(loaded, 1500, 30);
+        Assert.True(loaded.IsOpen);
 
         var leftBridge = new DrawBridge2D(new PointF2D(70, 30), _blue, 0, 0) { Orientation = Orientation.Left };
         wall.Attach(leftBridge);
@@ -236,6 +271,9 @@ public class WorldModelTests
         wheat.Irrigated = true;
         wheat.Update(1000, 1000);
         Assert.Equal(33.6f, wheat.Position.Y, 4);
+        wheat.Irrigated = false;
+        wheat.Update(1000, 1000);
+        Assert.Equal(34.2f, wheat.Position.Y, 4);
 
         wheat.IsGrown = true;
         wheat.IsGrown = true;
@@ -244,7 +282,7 @@ public class WorldModelTests
         wheat.SpeedComponents = SizeF2D.Zero;
         wheat.Kill(_red);
         Assert.Equal(Animation.Die, wheat.Animation);
-        Assert.Equal(3.6f, wheat.DestroyEndY, 4);
+        Assert.Equal(4.2f, wheat.DestroyEndY, 4);
         wheat.Update(12, 12);
         Assert.Equal(0, destroyed);
         wheat.Update(1, 1);
@@ -295,8 +333,11 @@ public class WorldModelTests
         wall.Opacity = 50;
         Assert.Equal(100, goods.Opacity);
 
+        goods.AngleRad = 0.2f;
         wall.Orientation = Orientation.Right;
-        Assert.Equal(Orientation.Right, goods.Orientation);
+        Assert.Equal((Orientation.Right, -0.2f), (goods.Orientation, goods.AngleRad));
+        goods.Orientation = Orientation.Right;
+        Assert.Equal(-0.2f, goods.AngleRad);
 
         ground.SetPosition(new PointF2D(10, 0));
         Assert.Equal(new PointF2D(10, 60), goods.Position);

@@ -71,9 +71,9 @@ namespace EltaZo.Libraries.Common
 
         public static bool IsLess(int v1, int v2)
         {
-            // For ints the tolerance only matters at equality: IsLess(3, 3) is true because 3 -
-            // 1e-8 < 3.
-            return v1 - FloatTol < v2;
+            // Like IsGrater, equal values are not less: IsLess(3, 3) is false because 3 + 1e-8 is
+            // not below 3.
+            return v1 + FloatTol < v2;
         }
 
 
@@ -86,7 +86,7 @@ namespace EltaZo.Libraries.Common
 
         public static bool IsLess(float v1, float v2)
         {
-            return v1 - FloatTol < v2;
+            return v1 + FloatTol < v2;
         }
 
         public static bool IsGrater(float v1, float v2)

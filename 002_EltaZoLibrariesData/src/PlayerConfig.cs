@@ -46,14 +46,14 @@ public class PlayerConfig : ISerializable
   }
 
   /// <summary>
-  /// Uses DeterministicRandom so that all peers choose the same enemy. If there are no enemies,
-  /// enemies.Count is 0 and indexing fails.
+  /// Uses DeterministicRandom so that all peers choose the same enemy. Returns null if there are
+  /// no enemies.
   /// </summary>
   public Player? GetRandomEnemy(Player? player)
   {
     var enemies = Players.Where(p => p!.Team != player!.Team).ToList();
     var index = DeterministicRandom.Next(0, enemies.Count);
-    return enemies[index];
+    return enemies.Count > 0 ? enemies[index] : null;
   }
 
   /// <summary>

@@ -107,16 +107,20 @@ public class WorldData : ISerializable
   #region Methods
 
   /// <summary>
-  /// Clears the collections in place and then refills them. Items and LayerImageMap are cleared but
-  /// not refilled from the source. The grounds arrays are shared with the source, not copied.
+  /// Clears the collections in place and then refills them. LayerImageMap is cleared but not
+  /// refilled from the source. Items and grounds arrays are shared with the source, not copied.
   /// </summary>
   public void ApplyData(WorldData worldData)
   {
     Items!.Clear();
+    ItemsToAdd!.Clear();
     LayerImageMap.Clear();
     LayerRootGrounds!.Clear();
     LayerLeafGrounds!.Clear();
     BuyedDevelopments.Clear();
+
+    Items.AddRange(worldData.Items!);
+    ItemsToAdd.AddRange(worldData.ItemsToAdd!);
 
     foreach (var items in worldData.LayerRootGrounds!)
       LayerRootGrounds.Add(items.Key, items.Value);

@@ -57,7 +57,8 @@ namespace EltaZo.Libraries.GeometryModel
         public static bool operator !=(Line2D value1, Line2D value2) { return !value1.Equals(value2); }
 
         /// <summary>
-        /// Keeps Start and the length and replaces End. newAngle is in radians.
+        /// Keeps Start and the length and replaces End. newAngle is in radians and measured like
+        /// Angle, so a line rotated to its own Angle stays as it is.
         /// </summary>
         public Line2D RotateTo(double newAngle)
         {
@@ -66,7 +67,7 @@ namespace EltaZo.Libraries.GeometryModel
             float newWidth = Length * (float)Math.Sin(newAngle); // b = c * sin(alpha)
 
             float newEndX = Start.X + newHeight;
-            float newEndY = Start.Y + newWidth;
+            float newEndY = Start.Y - newWidth;
 
             var newEnd = new PointF2D(newEndX, newEndY);
             

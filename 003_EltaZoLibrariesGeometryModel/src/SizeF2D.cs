@@ -44,8 +44,7 @@ namespace EltaZo.Libraries.GeometryModel
         public static SizeF2D operator *(SizeF2D size, float factor) { return new SizeF2D(size.X * factor, size.Y * factor); }
 
         /// <summary>
-        /// Two all-NaN sizes compare equal here, but != still returns true for them because NaN !=
-        /// NaN. The two operators disagree on Empty.
+        /// Two all-NaN sizes compare equal here, and != agrees, so Empty equals Empty.
         /// </summary>
         public static bool operator ==(SizeF2D s1, SizeF2D s2)
         {
@@ -59,7 +58,7 @@ namespace EltaZo.Libraries.GeometryModel
 
         public static bool operator !=(SizeF2D s1, SizeF2D s2)
         {
-            return s1.X != s2.X || s1.Y != s2.Y;
+            return !(s1 == s2);
         }
 
         /// <summary>

@@ -29,8 +29,8 @@ namespace EltaZo.Libraries.WorldModel
 
         protected float TotalBuildingSize;
 
-        protected readonly XnaTimer OpenTimer = new XnaTimer();
-        protected readonly XnaTimer CloseTimer = new XnaTimer();
+        protected XnaTimer OpenTimer = new XnaTimer();
+        protected XnaTimer CloseTimer = new XnaTimer();
 
         public DrawBridge2D() { }
 
@@ -195,6 +195,8 @@ namespace EltaZo.Libraries.WorldModel
             context.Serialize("IsClosed", ref _isClosed);
             context.Serialize("IsClosing", ref _isClosing);
             context.Serialize("BlockedUnits", ref _blockedUnits);
+            context.Serialize("OpenTimer", ref OpenTimer);
+            context.Serialize("CloseTimer", ref CloseTimer);
         }
 
         /// <summary>

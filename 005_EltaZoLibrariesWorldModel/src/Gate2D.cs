@@ -21,8 +21,8 @@ namespace EltaZo.Libraries.WorldModel
         private bool _isClosing;
         private bool _isOpen;
         private bool _isOpening;
-        protected readonly XnaTimer OpenTimer = new XnaTimer();
-        protected readonly XnaTimer CloseTimer = new XnaTimer();
+        protected XnaTimer OpenTimer = new XnaTimer();
+        protected XnaTimer CloseTimer = new XnaTimer();
         private readonly List<Unit2D> _blockedUnits = new List<Unit2D>();
 
         #endregion
@@ -181,8 +181,8 @@ namespace EltaZo.Libraries.WorldModel
         }
 
         /// <summary>
-        /// Only the flags are saved; OnGameLoaded rewires the timer handlers that a load leaves
-        /// unhooked.
+        /// The flags, the timers and the gate height are saved, so a moving gate goes on moving;
+        /// OnGameLoaded rewires the timer handlers that a load leaves unhooked.
         /// </summary>
         public override void Serialize(ISerializingContext context)
         {
@@ -191,6 +191,9 @@ namespace EltaZo.Libraries.WorldModel
             context.Serialize("IsOpening", ref _isOpening);
             context.Serialize("IsClosed", ref _isClosed);
             context.Serialize("IsClosing", ref _isClosing);
+            context.Serialize("OpenTimer", ref OpenTimer);
+            context.Serialize("CloseTimer", ref CloseTimer);
+            context.Serialize("TotalBuildingSize", ref TotalBuildingSize);
         }
 
         public override void OnGameLoaded()

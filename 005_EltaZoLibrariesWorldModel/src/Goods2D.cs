@@ -31,9 +31,11 @@ namespace EltaZo.Libraries.WorldModel
                 return base.Orientation;
             }
             // Flips the sign of the angle each time the orientation changes, so the slope stays
-            // mirrored with the item.
+            // mirrored with the item; setting the same value again changes nothing.
             set
             {
+                if (Orientation == value)
+                    return;
                 base.Orientation = value;
                 this.AngleRad = -1 * AngleRad;
             }

@@ -461,9 +461,8 @@ namespace EltaZo.Libraries.WorldModel
             {
                 return base.Orientation;
             }
-            // Hit lines are mirrored about Position.X only when leaving their recorded side; None
-            // leaves them as they are. The attack point is mirrored about the center on every real
-            // change.
+            // Hit lines are mirrored about Position.X, and the attack point about the center, only
+            // when leaving their recorded side; None leaves them as they are.
             set
             {
                 if (Orientation == value)
@@ -477,9 +476,9 @@ namespace EltaZo.Libraries.WorldModel
                     }
                     _hittableLinesOrientation = _hittableLinesOrientation == Orientation.Left ?
                         Orientation.Right : Orientation.Left;
+                    RelativeAttackPoint = RelativeAttackPoint.MirrorAt(RelativeCenter.X);
                 }
 
-                RelativeAttackPoint = RelativeAttackPoint.MirrorAt(RelativeCenter.X);
                 if (OrientationChanged != null)
                     OrientationChanged(this);
             }

@@ -115,8 +115,9 @@ namespace EltaZo.Libraries.WorldModel
             this.OriginalPosition = this.Position;
             this.OriginalBounds = new Box2D(this.Bounds.Position, this.Bounds.Width, this.Bounds.Height);
 
-            // The handler is added each time the item is attached. Attaching the same item again
-            // would shift the original pose twice for each move.
+            // The handler is removed before it is added, so attaching the same item again does not
+            // shift the original pose twice for each move.
+            this.PositionChanged1 -= this.PositionChanged;
             this.PositionChanged1 += this.PositionChanged;
         }
 
@@ -127,6 +128,19 @@ namespace EltaZo.Libraries.WorldModel
             context.Serialize(nameof(this.OriginalBounds), ref this._originalBounds);
             context.Serialize(nameof(this.OriginalPosition), ref this._originalPosition);
             context.Serialize(nameof(this.AllowRotate), ref this._allowRotate, true);
+        }
+
+        /// <summary>
+        /// The move handler is not saved, so an attached item hooks it up again after a load.
+        /// </summary>
+        public override void OnGameLoaded()
+        {
+            base.OnGameLoaded();
+            if (this.ParentItem != null)
+            {
+                this.PositionChanged1 -= this.PositionChanged;
+                this.PositionChanged1 += this.PositionChanged;
+            }
         }
 
         private void PositionChanged(WorldItem2D arg1, SizeF2D size)

@@ -69,6 +69,10 @@ namespace EltaZo.Libraries.WorldModel
         {
             base.OnGameLoaded();
             this.RegisterEvents();
+            foreach (var item in this.AttachedItems)
+            {
+                item.ItemAttached += this.item_OnItemAttached;
+            }
         }
 
         private void SiegeTower2DWayPointAdded(WorldItem2D arg1, WayPoint arg2)

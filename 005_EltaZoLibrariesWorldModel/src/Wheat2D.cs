@@ -70,11 +70,11 @@ namespace EltaZo.Libraries.WorldModel
             get { return _irrigated; }
             set
             {
-                // Multiplies speed by 5 on every change, in either direction.
+                // Irrigation makes the wheat grow 5 times faster, and its end slows it down again.
                 if (_irrigated == value)
                     return;
                 _irrigated = value;
-                SpeedComponents *= 5;
+                SpeedComponents = _irrigated ? SpeedComponents * 5 : SpeedComponents / 5;
             }
         }
 

@@ -17,7 +17,7 @@ namespace EltaZo.Libraries.Common.Persistence
         private readonly XmlWriter _xmlWriter;
 
         private readonly StringBuilder _stringBuilder = new StringBuilder();
-        private readonly Dictionary<object, int> _objectMap = new Dictionary<object, int>();
+        private readonly Dictionary<object, int> _objectMap = new Dictionary<object, int>(ReferenceEqualityComparer.Instance);
 
         public SerializingContext()
         {
@@ -51,9 +51,9 @@ namespace EltaZo.Libraries.Common.Persistence
             if (AlreadySerialized(name, obj)) return;
             _xmlWriter.WriteStartElement(name);
 
-            // Only class types get Ref and Type; value types are recreated from the declared type
-            // and never shared.
-            if (typeof(T).GetTypeInfo().IsClass)
+            // Class and interface types get Ref and Type; value types are recreated from the
+            // declared type and never shared.
+            if (!typeof(T).GetTypeInfo().IsValueType)
             {
                 _xmlWriter.WriteAttributeString("Ref", currentObjectId.ToString());
                 // The concrete runtime type is stored, so a derived class comes back as itself.
@@ -82,8 +82,8 @@ namespace EltaZo.Libraries.Common.Persistence
             {
                 var value = item;
                 // The child name is the item's runtime type name, so the elements are not all
-                // named the same.
-                Serialize($"{item.GetType().Name}", ref value);
+                // named the same; a null item is skipped, so the loaded list is shorter by it.
+                Serialize(XmlConvert.EncodeLocalName(item?.GetType().Name), ref value);
             }
             _xmlWriter.WriteEndElement();
         }
@@ -123,7 +123,7 @@ namespace EltaZo.Libraries.Common.Persistence
                 var ele = item;
                 // Calls the string overload, which skips null entries, so the loaded list is
                 // shorter by those nulls.
-                Serialize($"{item.GetType().Name}", ref ele);
+                Serialize($"{item?.GetType().Name}", ref ele);
             }
 
             _xmlWriter.WriteEndElement();
@@ -169,7 +169,7 @@ namespace EltaZo.Libraries.Common.Persistence
         {
             // Converted so it shares the list format; on load each list is turned back into an
             // array.
-            var newItems = items.ToDictionary(i => i.Key, i => i.Value.ToList());
+            var newItems = items?.ToDictionary(i => i.Key, i => i.Value.ToList());
             Serialize(name, ref newItems);
         }
 
@@ -370,8 +370,8 @@ namespace EltaZo.Libraries.Common.Persistence
                 return false;
 
 
-            // The map compares with each object's own Equals and GetHashCode, so two distinct
-            // objects that count as equal share one Ref.
+            // The map compares references, so two distinct objects that count as equal keep
+            // their own ids.
             if (_objectMap.ContainsKey(obj))
             {
                 _xmlWriter.WriteStartElement(name);
