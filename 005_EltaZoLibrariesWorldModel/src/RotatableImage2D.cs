@@ -138,7 +138,6 @@ namespace EltaZo.Libraries.WorldModel
             base.OnGameLoaded();
             if (this.ParentItem != null)
             {
-                this.PositionChanged1 -= this.PositionChanged;
                 this.PositionChanged1 += this.PositionChanged;
             }
         }
