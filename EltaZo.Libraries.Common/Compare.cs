@@ -58,14 +58,14 @@ namespace EltaZo.Libraries.Common
             return v1 < v2 + FloatTol;
         }
 
-        public static bool IsGraterZero(float speedX)
+        public static bool IsGraterZero(float value)
         {
-            return speedX > +FloatTol;
+            return value > +FloatTol;
         }
 
-        public static bool IsLessZero(float speedX)
+        public static bool IsLessZero(float value)
         {
-            return speedX < -FloatTol;
+            return value < -FloatTol;
         }
 
 

@@ -1,3 +1,5 @@
+using System;
+
 namespace EltaZo.Libraries.Common
 {
     public static class MathUtils
@@ -9,13 +11,13 @@ namespace EltaZo.Libraries.Common
         /// </summary>
         public static float Rad(float angle) //angle in degrees zu radian umrechnen
         {
-            return (angle / 180.0f) * 3.1415927f;
+            return (angle / 180.0f) * MathF.PI;
         }
 
 
         public static float Deg(float angle) //angle in radians in degrees umrechnen
         {
-            return (angle / 3.1415927f) * 180.0f;
+            return (angle / MathF.PI) * 180.0f;
         }
     }
 }

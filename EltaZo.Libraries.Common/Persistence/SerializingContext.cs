@@ -55,9 +55,9 @@ namespace EltaZo.Libraries.Common.Persistence
             // declared type and never shared.
             if (!typeof(T).GetTypeInfo().IsValueType)
             {
-                _xmlWriter.WriteAttributeString("Ref", currentObjectId.ToString());
+                _xmlWriter.WriteAttributeString(AttributeNames.ObjectReference, currentObjectId.ToString());
                 // The concrete runtime type is stored, so a derived class comes back as itself.
-                _xmlWriter.WriteAttributeString("Type", obj.GetType().AssemblyQualifiedName);
+                _xmlWriter.WriteAttributeString(AttributeNames.Type, obj.GetType().AssemblyQualifiedName);
             }
 
             obj.Serialize(this);
@@ -75,7 +75,7 @@ namespace EltaZo.Libraries.Common.Persistence
 
             if (typeof(T).GetTypeInfo().IsClass)
             {
-                _xmlWriter.WriteAttributeString("Ref", currentObjectId.ToString());
+                _xmlWriter.WriteAttributeString(AttributeNames.ObjectReference, currentObjectId.ToString());
             }
 
             foreach (var item in items)
@@ -95,13 +95,13 @@ namespace EltaZo.Libraries.Common.Persistence
 
             if (AlreadySerialized(name, values)) return;
             _xmlWriter.WriteStartElement(name);
-            _xmlWriter.WriteAttributeString("Ref", currentObjectId.ToString());
+            _xmlWriter.WriteAttributeString(AttributeNames.ObjectReference, currentObjectId.ToString());
 
             foreach (var item in values)
             {
                 // Each int is written as its own element named after its type; the reader ignores
                 // the name.
-                _xmlWriter.WriteStartElement($"{item.GetType().Name}");
+                _xmlWriter.WriteStartElement(item.GetType().Name);
                 _xmlWriter.WriteValue(item);
                 _xmlWriter.WriteEndElement();
             }
@@ -116,14 +116,14 @@ namespace EltaZo.Libraries.Common.Persistence
 
             if (AlreadySerialized(name, values)) return;
             _xmlWriter.WriteStartElement(name);
-            _xmlWriter.WriteAttributeString("Ref", currentObjectId.ToString());
+            _xmlWriter.WriteAttributeString(AttributeNames.ObjectReference, currentObjectId.ToString());
 
             foreach (var item in values)
             {
                 var ele = item;
                 // Calls the string overload, which skips null entries, so the loaded list is
                 // shorter by those nulls.
-                Serialize($"{item?.GetType().Name}", ref ele);
+                Serialize(item?.GetType().Name, ref ele);
             }
 
             _xmlWriter.WriteEndElement();
@@ -136,7 +136,7 @@ namespace EltaZo.Libraries.Common.Persistence
 
             if (AlreadySerialized(name, items)) return;
             _xmlWriter.WriteStartElement(name);
-            _xmlWriter.WriteAttributeString("Ref", currentObjectId.ToString());
+            _xmlWriter.WriteAttributeString(AttributeNames.ObjectReference, currentObjectId.ToString());
 
             foreach (var item in items)
             {
@@ -154,7 +154,7 @@ namespace EltaZo.Libraries.Common.Persistence
 
             if (AlreadySerialized(name, items)) return;
             _xmlWriter.WriteStartElement(name);
-            _xmlWriter.WriteAttributeString("Ref", currentObjectId.ToString());
+            _xmlWriter.WriteAttributeString(AttributeNames.ObjectReference, currentObjectId.ToString());
 
             foreach (var item in items)
             {
@@ -180,7 +180,7 @@ namespace EltaZo.Libraries.Common.Persistence
 
             if (AlreadySerialized(name, items)) return;
             _xmlWriter.WriteStartElement(name);
-            _xmlWriter.WriteAttributeString("Ref", currentObjectId.ToString());
+            _xmlWriter.WriteAttributeString(AttributeNames.ObjectReference, currentObjectId.ToString());
 
             foreach (var item in items)
             {
@@ -198,7 +198,7 @@ namespace EltaZo.Libraries.Common.Persistence
 
             if (AlreadySerialized(name, items)) return;
             _xmlWriter.WriteStartElement(name);
-            _xmlWriter.WriteAttributeString("Ref", currentObjectId.ToString());
+            _xmlWriter.WriteAttributeString(AttributeNames.ObjectReference, currentObjectId.ToString());
 
             foreach (var item in items)
             {
@@ -216,7 +216,7 @@ namespace EltaZo.Libraries.Common.Persistence
 
             if (AlreadySerialized(name, items)) return;
             _xmlWriter.WriteStartElement(name);
-            _xmlWriter.WriteAttributeString("Ref", currentObjectId.ToString());
+            _xmlWriter.WriteAttributeString(AttributeNames.ObjectReference, currentObjectId.ToString());
 
             foreach (var item in items)
             {
