@@ -172,11 +172,11 @@ namespace EltaZo.Libraries.GeometryModel
         public Box2D Combine(Box2D box2)
         {
             float left = Math.Min(X, box2.X);
-            float top = Math.Min(Y, box2.Y);
+            float bottom = Math.Min(Y, box2.Y);
             float right = Math.Max(Right, box2.Right);
-            float bottom = Math.Max(Top, box2.Top);
+            float top = Math.Max(Top, box2.Top);
             
-            return new Box2D(new PointF2D(left, top), right - left, bottom - top);
+            return new Box2D(new PointF2D(left, bottom), right - left, top - bottom);
         }
 
         /// <summary>

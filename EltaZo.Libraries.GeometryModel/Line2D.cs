@@ -63,11 +63,11 @@ namespace EltaZo.Libraries.GeometryModel
         public Line2D RotateTo(double newAngle)
         {
             //https://gamedev.stackexchange.com/a/15235
-            float newHeight = Length * (float)Math.Cos(newAngle); // a = c * cos(alpha)
-            float newWidth = Length * (float)Math.Sin(newAngle); // b = c * sin(alpha)
+            float newWidth = Length * (float)Math.Cos(newAngle); // a = c * cos(alpha)
+            float newHeight = Length * (float)Math.Sin(newAngle); // b = c * sin(alpha)
 
-            float newEndX = Start.X + newHeight;
-            float newEndY = Start.Y - newWidth;
+            float newEndX = Start.X + newWidth;
+            float newEndY = Start.Y - newHeight;
 
             var newEnd = new PointF2D(newEndX, newEndY);
             
