@@ -42,14 +42,14 @@ namespace EltaZo.Libraries.Infrastructure
         public float SaveX { get { return Margin + 5 * Step; } }
         public float MapX { get { return Margin + 6 * Step; } }
 
-        public SizeF2D MapTile { get { return new SizeF2D(120, 60) * (float)_gameSettings.UiZoomFactor; } }
+        public SizeF2D MapTile { get { return new SizeF2D(120, 60) * _gameSettings.UiZoomFactor; } }
         /// <summary>
         /// Unscaled, unlike the other sizes; ButtonSquare is this value scaled.
         /// </summary>
         public SizeF2D ButtonSquareStatic { get { return new SizeF2D(80, 80); } }
-        public SizeF2D ButtonSquare { get { return ButtonSquareStatic * (float)_gameSettings.UiZoomFactor; } }
-        public SizeF2D ButtonLarge { get { return new SizeF2D(520, 74) * (float)_gameSettings.UiZoomFactor; } }
-        public SizeF2D ButtonMedium { get { return new SizeF2D(326, 74) * (float)_gameSettings.UiZoomFactor; } }
-        public SizeF2D ButtonSmall { get { return new SizeF2D(150, 74) * (float)_gameSettings.UiZoomFactor; } }
+        public SizeF2D ButtonSquare { get { return ButtonSquareStatic * _gameSettings.UiZoomFactor; } }
+        public SizeF2D ButtonLarge { get { return new SizeF2D(520, 74) * _gameSettings.UiZoomFactor; } }
+        public SizeF2D ButtonMedium { get { return new SizeF2D(326, 74) * _gameSettings.UiZoomFactor; } }
+        public SizeF2D ButtonSmall { get { return new SizeF2D(150, 74) * _gameSettings.UiZoomFactor; } }
     }
 }

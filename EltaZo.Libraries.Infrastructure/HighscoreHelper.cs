@@ -190,10 +190,9 @@ namespace EltaZo.Libraries.Infrastructure
         /// </summary>
         public static List<string> CreateOverallHighscores(List<string> entries)
         {
-            var result = entries;
             var dic = new Dictionary<string, string>();
 
-            foreach (var entry in result)
+            foreach (var entry in entries)
             {
                 var score = 100;
                 var nickname = GetNickname(entry);
@@ -210,8 +209,7 @@ namespace EltaZo.Libraries.Infrastructure
                 dic.Add(nickname, newEntry);
             }
 
-            result = dic.Values.ToList();
-            return result;
+            return dic.Values.ToList();
         }
 
         /// <summary>
