@@ -71,15 +71,15 @@ namespace EltaZo.Libraries.WorldModel
                     case Orientation.Right:
                         // For a 30x30 tile this runs relative (-15,0)→(15,30), then
                         // InitHittableLines offsets it by Position.
-                        var hittableLines3 = new List<Line2D>();
-                        hittableLines3.Add(new Line2D(-Dimension.X / 2, 0, Dimension.X / 2, Dimension.Y));
-                        InitHittableLines(hittableLines3);
+                        var rightHittableLines = new List<Line2D>();
+                        rightHittableLines.Add(new Line2D(-Dimension.X / 2, 0, Dimension.X / 2, Dimension.Y));
+                        InitHittableLines(rightHittableLines);
                         return;
                     case Orientation.Left:
                         // This is the mirror of the Right slope: (-15,30)→(15,0) for a 30x30 tile.
-                        var hittableLines2 = new List<Line2D>();
-                        hittableLines2.Add(new Line2D(-Dimension.X / 2, Dimension.Y, Dimension.X / 2, 0));
-                        InitHittableLines(hittableLines2);
+                        var leftHittableLines = new List<Line2D>();
+                        leftHittableLines.Add(new Line2D(-Dimension.X / 2, Dimension.Y, Dimension.X / 2, 0));
+                        InitHittableLines(leftHittableLines);
                         return;
                 }
             }

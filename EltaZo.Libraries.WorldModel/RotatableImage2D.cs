@@ -142,7 +142,7 @@ namespace EltaZo.Libraries.WorldModel
             }
         }
 
-        private void PositionChanged(WorldItem2D arg1, SizeF2D size)
+        private void PositionChanged(WorldItem2D item, SizeF2D size)
         {
             if (this._setPositionByRotation)
             {

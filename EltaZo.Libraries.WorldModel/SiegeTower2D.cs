@@ -75,17 +75,17 @@ namespace EltaZo.Libraries.WorldModel
             }
         }
 
-        private void SiegeTower2DWayPointAdded(WorldItem2D arg1, WayPoint arg2)
+        private void SiegeTower2DWayPointAdded(WorldItem2D item, WayPoint wayPoint)
         {
-            this.LastWayPoint = arg2;
+            this.LastWayPoint = wayPoint;
         }
 
-        private void OnSiegeTower2DKilling(ImageItem2D obj)
+        private void OnSiegeTower2DKilling(ImageItem2D tower)
         {
             // All buildings attached anywhere below the tower are collected, and each is set to
             // die when detached instead of being re-parented.
             List<Building2D> attachedBuildings = new();
-            this.GetAttachedBuildings(obj, attachedBuildings);
+            this.GetAttachedBuildings(tower, attachedBuildings);
             foreach (Building2D building in attachedBuildings)
             {
                 building.ParentRemoveAction = ParentRemoveAction.DetachAndBeginKill;

@@ -12,7 +12,7 @@ namespace EltaZo.Libraries.WorldModel
     /// </summary>
     public abstract class Unit2D : AnimatedImageItem2D, IReloadingItem2D
     {
-        private XnaTimer _timerReloadTimeTime = new XnaTimer();
+        private XnaTimer _timerReloadTime = new XnaTimer();
         private XnaTimer _timerHitFreeze = new XnaTimer();
         private XnaTimer _timerShortRangeHurtDelay = new XnaTimer();
         private ImageItem2D _shortRangeAttackedItem;
@@ -59,8 +59,8 @@ namespace EltaZo.Libraries.WorldModel
         /// </summary>
         public int ReloadTime
         {
-            get { return _timerReloadTimeTime.Interval; }
-            set { _timerReloadTimeTime.Interval = value; }
+            get { return _timerReloadTime.Interval; }
+            set { _timerReloadTime.Interval = value; }
         }
 
         public int HitFreezeTime
@@ -69,7 +69,7 @@ namespace EltaZo.Libraries.WorldModel
             set { _timerHitFreeze.Interval = value; }
         }
 
-        public XnaTimer TimerReloadTime { get { return _timerReloadTimeTime; } }
+        public XnaTimer TimerReloadTime { get { return _timerReloadTime; } }
         public XnaTimer TimerHitFreeze { get { return _timerHitFreeze; } }
 
         public int ShortRangeHurtDelayTime
@@ -134,7 +134,7 @@ namespace EltaZo.Libraries.WorldModel
         {
             base.Kill(killer);
             _timerHitFreeze.Enabled = false;
-            _timerReloadTimeTime.Enabled = false;
+            _timerReloadTime.Enabled = false;
         }
 
         /// <summary>
@@ -143,7 +143,7 @@ namespace EltaZo.Libraries.WorldModel
         public override void Update(int simulationTime, int gameTime)
         {
             base.Update(simulationTime, gameTime);
-            _timerReloadTimeTime.Update(simulationTime);
+            _timerReloadTime.Update(simulationTime);
             _timerHitFreeze.Update(simulationTime);
 
             _timerShortRangeHurtDelay.Update(simulationTime);
@@ -192,7 +192,7 @@ namespace EltaZo.Libraries.WorldModel
             base.Serialize(context);
             // The enum is stored as an int and cast back only on load.
             var intBehavior = (int)_behavior;
-            context.Serialize("TimerReloadTime", ref _timerReloadTimeTime);
+            context.Serialize("TimerReloadTime", ref _timerReloadTime);
             context.Serialize("TimerHitFreeze", ref _timerHitFreeze);
             context.Serialize("TimerShortRangeHurtDelay", ref _timerShortRangeHurtDelay);
             context.Serialize("ShortRangeAttackedItem", ref _shortRangeAttackedItem);
@@ -212,7 +212,7 @@ namespace EltaZo.Libraries.WorldModel
         /// </summary>
         protected virtual void ReloadTimerElapsed()
         {
-            _timerReloadTimeTime.Stop();
+            _timerReloadTime.Stop();
 
             if (Reloaded != null)
             {
@@ -242,7 +242,7 @@ namespace EltaZo.Libraries.WorldModel
 
         private void RegisterEvents()
         {
-            _timerReloadTimeTime.Elapsed += ReloadTimerElapsed;
+            _timerReloadTime.Elapsed += ReloadTimerElapsed;
             _timerHitFreeze.Elapsed += HitFreezeTimerElapsed;
             _timerShortRangeHurtDelay.Elapsed += ShortRangeHurtDelayTimerElapsed;
         }

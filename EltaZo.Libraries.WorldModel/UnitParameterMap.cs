@@ -99,7 +99,7 @@ namespace EltaZo.Libraries.WorldModel
             };
 
         private const float ArrowDamage = 3;
-        private const float StoneDmage = 3;
+        private const float StoneDamage = 3;
         /// <summary>
         /// Twenty times the damage of a small stone: 60 against 3.
         /// </summary>
@@ -128,7 +128,7 @@ namespace EltaZo.Libraries.WorldModel
                 {typeof (King2D), new UnitParameter(80,              4,     0.02f,  6,      ReloadTimeKing,         0)},
                 {typeof (Horse2D), new UnitParameter(0,              0,   0.11f, 0,         null,                   0)},
                 {typeof (Arrow2D), new UnitParameter(0,            ArrowDamage, 0.5f,0,       null,                   0)},
-                {typeof (Stone2D), new UnitParameter(0,            StoneDmage,   0.3f,0,       null,                   0)},
+                {typeof (Stone2D), new UnitParameter(0,            StoneDamage,   0.3f,0,       null,                   0)},
                 {typeof (BigStone2D), new UnitParameter (0,       BigStoneDamage,0.4f,0,       null, 0)},
                 {typeof (SpawnFlag2D), new UnitParameter(100,        0,     0,      1,      null,   0)},
                 {typeof (Wall2D), new UnitParameter(200,            0,     0,      1,      null,   0)},

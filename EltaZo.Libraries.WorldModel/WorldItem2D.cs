@@ -22,7 +22,7 @@ namespace EltaZo.Libraries.WorldModel
 		/// </summary>
 		private int _layer = -1;
 		private bool _positionInViewCoordinates;
-		private SizeF2D _originPercentage2;
+		private SizeF2D _originPercentage;
 		private SizeF2D _speedComponents;
 		private int _opacity = 255;
 		private Orientation _orientation;
@@ -98,12 +98,12 @@ namespace EltaZo.Libraries.WorldModel
 		}
 		public virtual SizeF2D OriginPercentage
 		{
-			get { return this._originPercentage2; }
+			get { return this._originPercentage; }
 			// Assigns to every opted-in child, even when the value has not changed, so each set
 			// walks the whole opted-in subtree.
 			set
 			{
-				this._originPercentage2 = value;
+				this._originPercentage = value;
 				foreach (var attachedItem in this.AttachedItems)
 				{
 					if (attachedItem.InheritOriginPercentage)
@@ -564,7 +564,7 @@ namespace EltaZo.Libraries.WorldModel
 			// match the field initialisers or loaded items will differ from newly built ones.
 			context.Serialize("AttachedItems", ref this._attachedItems);
 			context.Serialize("Layer", ref this._layer);
-			context.Serialize("OriginPercentage", ref this._originPercentage2);
+			context.Serialize("OriginPercentage", ref this._originPercentage);
 			context.Serialize("Opacity", ref this._opacity, 255);
 			context.Serialize("SpeedComponents", ref this._speedComponents);
 			context.Serialize("Orientation", ref orientation);
