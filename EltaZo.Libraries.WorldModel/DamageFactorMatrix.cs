@@ -83,7 +83,6 @@ namespace EltaZo.Libraries.WorldModel
         public static float GetFactor(Type attacker, Type defender, Player attackerPlayer, DevelopmentMap developments)
         {
             attacker = MapProjectile(attacker);
-            attacker = MapProjectile(attacker);
             var key = GetKey(attacker, defender);
             float factor = 1;
             if (Matrix.ContainsKey(key))

@@ -163,7 +163,6 @@ namespace EltaZo.Libraries.WorldModel
                 IsOpen = true;
                 IsOpening = false;
                 IsClosed = false;
-                IsClosed = false;
                 if (Opened != null) Opened(this);
             }
             // Arrows stuck in the bridge or in its attached items are killed at every step while
@@ -219,8 +218,7 @@ namespace EltaZo.Libraries.WorldModel
             {
                 // On reaching 0 the bridge is reset to its original angle and position, so no
                 // rounding error from the steps is left over.
-                var temp = OriginalBounds.Center;
-                SetRotationAngle(angle, temp, true);
+                SetRotationAngle(angle, OriginalBounds.Center, true);
                 SetPosition(OriginalPosition, true, false);
                 CloseTimer.Stop();
                 IsOpen = false;
@@ -238,8 +236,7 @@ namespace EltaZo.Libraries.WorldModel
         {
             // A bridge that is being killed stops rotating.
             if(IsKilling) { return; }
-            var temp = OriginalBounds.Center;
-            SetRotationAngle(CurrentAngle, temp, true);
+            SetRotationAngle(CurrentAngle, OriginalBounds.Center, true);
         }
 
         private void CreateTimers()

@@ -121,8 +121,7 @@ namespace EltaZo.Libraries.WorldModel
                 parentSite = parentGround.Position;
 
             var additionalSize = new SizeF2D(0, totalBuildingSize);
-            PointF2D closedPositionCandidat = PointF2D.Add(parentSite, additionalSize);
-            return closedPositionCandidat;
+            return PointF2D.Add(parentSite, additionalSize);
         }
 
         /// <summary>

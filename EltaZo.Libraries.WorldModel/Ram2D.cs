@@ -20,7 +20,6 @@ namespace EltaZo.Libraries.WorldModel
             this.InitHitPoints(UnitParameterMap.Map[this.GetType()].HitPoints);
             this.Price = UnitParameterMap.Map[this.GetType()].Price;
             this.ShortRangeHurtDelayTime = 800;
-            this.Price = UnitParameterMap.Map[this.GetType()].Price;
             this.Damage = UnitParameterMap.Map[this.GetType()].Damage;
 
             List<Line2D> lines = new()

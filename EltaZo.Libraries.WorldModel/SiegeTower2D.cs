@@ -30,7 +30,6 @@ namespace EltaZo.Libraries.WorldModel
             this.Dimension = new SizeF2D(30, 30);
             this.InitHitPoints(UnitParameterMap.Map[this.GetType()].HitPoints);
             this.Price = UnitParameterMap.Map[this.GetType()].Price;
-            this.Price = UnitParameterMap.Map[this.GetType()].Price;
             this.Damage = UnitParameterMap.Map[this.GetType()].Damage;
             this.Depth = Depths.UnitRam;
             this.RegisterEvents();

@@ -22,7 +22,7 @@ namespace EltaZo.Libraries.WorldModel
             Dimension = new SizeF2D(50, 50);
             HitFreezeTime = 400;
             InitHitPoints(UnitParameterMap.Map[this.GetType()].HitPoints);
-            SightingTime = (int) UnitParameterMap.Map[GetType()].SightenTime;
+            SightingTime = UnitParameterMap.Map[GetType()].SightenTime;
             // Damage is the stone's, not the thrower's own row, so both rows must exist in
             // UnitParameterMap.
             Damage = UnitParameterMap.Map[typeof(Stone2D)].Damage;

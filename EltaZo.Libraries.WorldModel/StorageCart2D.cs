@@ -27,7 +27,6 @@ namespace EltaZo.Libraries.WorldModel
 
             InitHitPoints(UnitParameterMap.Map[GetType()].HitPoints);
             Price = UnitParameterMap.Map[GetType()].Price;
-            Price = UnitParameterMap.Map[GetType()].Price;
             Damage = UnitParameterMap.Map[GetType()].Damage;
             // Drawn at the ram depth.
             Depth = Depths.UnitRam;

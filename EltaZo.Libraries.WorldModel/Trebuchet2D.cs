@@ -31,7 +31,7 @@ namespace EltaZo.Libraries.WorldModel
             Dimension = new SizeF2D(50, 50);
             HitFreezeTime = 400;
             InitHitPoints(UnitParameterMap.Map[GetType()].HitPoints);
-            SightingTime = (int)UnitParameterMap.Map[GetType()].SightenTime;
+            SightingTime = UnitParameterMap.Map[GetType()].SightenTime;
             // Uses the Stone2D damage row, not BigStone2D, for the unit's own Damage.
             Damage = UnitParameterMap.Map[typeof(Stone2D)].Damage;
             SpeedAbsolute = UnitParameterMap.Map[GetType()].Speed;

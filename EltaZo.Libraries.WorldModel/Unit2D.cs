@@ -160,8 +160,7 @@ namespace EltaZo.Libraries.WorldModel
             {
                 base.SpeedAbsolute = value;
                 // Needs the map row for the concrete type; a map speed of 0 gives NaN or infinity.
-                var animationSpeedPercentage = SpeedAbsolute / (UnitParameterMap.Map[GetType()].Speed);
-                AnimationSpeedPercentage = animationSpeedPercentage;
+                AnimationSpeedPercentage = SpeedAbsolute / (UnitParameterMap.Map[GetType()].Speed);
             }
         }
 

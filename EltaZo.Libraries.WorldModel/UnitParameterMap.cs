@@ -30,7 +30,7 @@ namespace EltaZo.Libraries.WorldModel
             public int Price { get; set; }
             public Dictionary<Animation, int> ReloadTime { get; set; }
             /// <summary>
-            /// Aiming delay in milliseconds; constructors cast it into SightingTime.
+            /// Aiming delay in milliseconds; constructors copy it into SightingTime.
             /// </summary>
             public int SightenTime { get; set; }
         }

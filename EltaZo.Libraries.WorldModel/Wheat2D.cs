@@ -119,7 +119,7 @@ namespace EltaZo.Libraries.WorldModel
         {
             // One step per DestroyStep units of height within DieTime: 200 / (30 / 2) = 13 after
             // truncation.
-            _destroyTimer.Interval = (int)(DieTime / (Dimension.Y / 2)); // Height / DestroyStep
+            _destroyTimer.Interval = (int)(DieTime / (Dimension.Y / DestroyStep));
             _destroyTimer.Elapsed += DestroyTimerElapsed;
         }
     }
