@@ -8,8 +8,8 @@ namespace EltaZo.Libraries.Data.Interfaces
 		/// <summary>
 		/// Loads a sound and puts it in cache for playback.
 		/// </summary>
-		/// <param name="soundsCommonClick"></param>
-		void Play(string soundsCommonClick);
+		/// <param name="name"></param>
+		void Play(string name);
 
 		/// <summary>
 		/// Retrieves or sets whether sound effects are enabled.

@@ -29,10 +29,10 @@ namespace EltaZo.Libraries.Data.Interfaces
         /// Moves the camera downward/upward and leftward/rightward.
         /// </summary>
         /// <param name="moveX">The move over X.</param>
-        /// <param name="i">Move over Y.</param>
+        /// <param name="moveY">Move over Y.</param>
         /// <param name="b">if set to <c>true</c> [b].</param>
         /// <param name="groundWidthPixel">The ground width pixel.</param>
-        void MoveCamera(int moveX, int i, bool b, int groundWidthPixel);
+        void MoveCamera(int moveX, int moveY, bool b, int groundWidthPixel);
 
         /// <summary>
         /// Moves the camera left and right.
@@ -45,8 +45,8 @@ namespace EltaZo.Libraries.Data.Interfaces
         /// <summary>
         /// Sets the zoom factor.
         /// </summary>
-        /// <param name="p0">The p0.</param>
-        void SetZoomFactor(int p0);
+        /// <param name="zoomFactor">The zoom factor.</param>
+        void SetZoomFactor(int zoomFactor);
 
         /// <summary>
         /// Gets the zoom factor.
