@@ -24,7 +24,7 @@ public class ServerRuleTests
     {
         var first = AddPlayer(0);
         var second = AddPlayer(1);
-        var players = _game.GetNetworkPlayersSave();
+        var players = _game.GetNetworkPlayersSafe();
 
         _game.AddCommands(players[0], [new ChatDto { Text = "a" }]);
         _game.AddCommands(players[0], [new ChatDto { Text = "ignored" }]);
@@ -47,7 +47,7 @@ public class ServerRuleTests
     {
         var first = AddPlayer(0);
         var lost = AddPlayer(1);
-        var players = _game.GetNetworkPlayersSave();
+        var players = _game.GetNetworkPlayersSafe();
 
         _game.AddChecksum(players[0], 5);
         _game.AddChecksum(players[1], 5);
@@ -67,7 +67,7 @@ public class ServerRuleTests
         var other = AddPlayer(1);
         AddPlayer(2);
         failing.Throws.UnionWith(["OnStartGame", "OnPlayerLeft"]);
-        var players = _game.GetNetworkPlayersSave();
+        var players = _game.GetNetworkPlayersSafe();
 
         _game.Start(new OnStartDto(), new TraceSource("test"));
         Assert.Single(other.CallsTo("OnStartGame"));

@@ -50,12 +50,12 @@ namespace Server.Helper
 			try
 			{
 				// Files live on the Desktop folder of the account running the server.
-				var filePath = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
+				var folderPath = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
 
-				var combine = Path.Combine(filePath, fileName);
+				var filePath = Path.Combine(folderPath, fileName);
 				// FileMode.Create truncates an existing file, so a failed serialize can leave it
 				// partial.
-				using (var fs = new FileStream(combine, FileMode.Create))
+				using (var fs = new FileStream(filePath, FileMode.Create))
 				{
 					var serializer = new XmlSerializer(typeof(HighScores));
 					serializer.Serialize(fs, new HighScores { Entries = entries });
@@ -74,11 +74,11 @@ namespace Server.Helper
 		{
 			try
 			{
-				var filePath = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
-				var combine = Path.Combine(filePath, fileName);
+				var folderPath = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
+				var filePath = Path.Combine(folderPath, fileName);
 				// OpenOrCreate makes a missing file come back as an empty list instead of an
 				// error.
-				using (var fs = new FileStream(combine, FileMode.OpenOrCreate))
+				using (var fs = new FileStream(filePath, FileMode.OpenOrCreate))
 				{
 					if (fs.Length == 0)
 					{

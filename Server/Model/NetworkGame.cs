@@ -57,7 +57,7 @@ namespace Server.Model
 			Started = true;
 			TimeStampStart = DateTime.Now;
 
-			foreach (var networkPlayer in GetNetworkPlayersSave())
+			foreach (var networkPlayer in GetNetworkPlayersSafe())
 			{
 				// The same DTO is reused and mutated per player, so each callback sees its own
 				// number at call time.
@@ -104,7 +104,7 @@ namespace Server.Model
 				// throws.
 				_currentCommandSet.Clear();
 
-				foreach (var networkPlayer in GetNetworkPlayersSave())
+				foreach (var networkPlayer in GetNetworkPlayersSafe())
 				{
 					if (!networkPlayer.ConnectionLost)
 					{
@@ -138,9 +138,7 @@ namespace Server.Model
 					return;
 				}
 
-				var t = _syncCheckSums.Select(s => s.Value).ToList();
-
-				SyncTest(t);
+				SyncTest(_syncCheckSums.Select(s => s.Value).ToList());
 
 				_syncCheckSums.Clear();
 			}
@@ -170,7 +168,7 @@ namespace Server.Model
 					change = TurnChange.None;
 				}
 
-				foreach (var networkPlayer in GetNetworkPlayersSave())
+				foreach (var networkPlayer in GetNetworkPlayersSafe())
 				{
 					if (!networkPlayer.ConnectionLost)
 					{
@@ -192,7 +190,7 @@ namespace Server.Model
 		/// <summary>
 		/// Returns a copy taken under lock so callers can iterate while players join or leave.
 		/// </summary>
-		public IList<NetworkPlayer> GetNetworkPlayersSave()
+		public IList<NetworkPlayer> GetNetworkPlayersSafe()
 		{
 			lock (_networkPlayers)
 			{
@@ -206,7 +204,7 @@ namespace Server.Model
 			// are told.
 			if (allChecksums.Any(s => s != allChecksums[0]))
 			{
-				foreach (var networkPlayer in GetNetworkPlayersSave())
+				foreach (var networkPlayer in GetNetworkPlayersSafe())
 				{
 					if (!networkPlayer.ConnectionLost)
 					{
@@ -222,7 +220,7 @@ namespace Server.Model
 
 		private void SendPlayerLeft(NetworkPlayer leftPlayer)
 		{
-			foreach (var networkPlayer in GetNetworkPlayersSave())
+			foreach (var networkPlayer in GetNetworkPlayersSafe())
 			{
 				if (networkPlayer != leftPlayer && !networkPlayer.ConnectionLost)
 				{

@@ -23,7 +23,7 @@ namespace Server.Model
 			ConnectionId = connectionId;
 			Nickname = nickname;
 			// Timer is not started here; the first HeartBeat call arms it.
-			_timeoutTimer = new Timer(10000) { };
+			_timeoutTimer = new Timer(10000);
 			_timeoutTimer.Elapsed += _timeoutTimer_Elapsed;
 		}
 

@@ -178,34 +178,34 @@ namespace Server.Services {
 
         var gameMode = HighscoreHelper.GetGameMode(entry);
         lock (BlobStorageHelper.BlobLockObject) {
-          var mystings = BlobStorageHelper.Load(FileNameHighScores, _traceSource, _useLocalStorage);
+          var entries = BlobStorageHelper.Load(FileNameHighScores, _traceSource, _useLocalStorage);
 
           switch (gameMode) {
             case GameMode.Battle:
-              HighscoreHelper.UpdateSingleplayer(entry, mystings);
+              HighscoreHelper.UpdateSingleplayer(entry, entries);
               break;
             case GameMode.Deathmatch:
               var clientVersion = HighscoreHelper.GetVersion(entry);
               if (VersionValidator.GreaterOrEqual(clientVersion, "2.2.7"))
-                HighscoreHelper.UpdateDeathMatch(entry, mystings);
+                HighscoreHelper.UpdateDeathMatch(entry, entries);
               break;
             case GameMode.Multiplayer:
               if (!IsMultiplayerGameAlive(entry))
                 return;
-              HighscoreHelper.UpdateMultiplayer(entry, mystings);
+              HighscoreHelper.UpdateMultiplayer(entry, entries);
               break;
             default:
               throw new ArgumentOutOfRangeException();
           }
 
           // Alte einträge löschen.
-          mystings = mystings.Where(e
-              => HighscoreHelper.GetNickname(e) != "noNickname"
+          entries = entries.Where(e
+              => HighscoreHelper.GetNickname(e) != Constants.NoNickname
                  || HighscoreHelper.GetTimestamp(e) > DateTime.Now.AddDays(-3))
             .ToList();
 
 
-          BlobStorageHelper.Save(FileNameHighScores, mystings, _traceSource, _useLocalStorage);
+          BlobStorageHelper.Save(FileNameHighScores, entries, _traceSource, _useLocalStorage);
         }
       } catch (Exception ex) {
         SupervisorFeedback("UploadHighScores failed: " + ex.Message);
@@ -218,8 +218,8 @@ namespace Server.Services {
         if (callback == null)
           return;
 
-        var entrys = BlobStorageHelper.Load(FileNameHighScores, _traceSource, _useLocalStorage);
-        callback.OnRequestHighScore(entrys);
+        var entries = BlobStorageHelper.Load(FileNameHighScores, _traceSource, _useLocalStorage);
+        callback.OnRequestHighScore(entries);
       } catch (Exception ex) {
         SupervisorFeedback("RequestHighScore failed: " + ex.Message);
         _traceSource.TraceEvent(TraceEventType.Error, 0, ex.ToString());
@@ -229,9 +229,9 @@ namespace Server.Services {
     public void AddDonation(string entry) {
       try {
         lock (BlobStorageHelper.BlobLockObject) {
-          var mystings = BlobStorageHelper.Load(FileNameDonations, _traceSource, _useLocalStorage);
-          mystings.Add(entry);
-          BlobStorageHelper.Save(FileNameDonations, mystings, _traceSource, _useLocalStorage);
+          var entries = BlobStorageHelper.Load(FileNameDonations, _traceSource, _useLocalStorage);
+          entries.Add(entry);
+          BlobStorageHelper.Save(FileNameDonations, entries, _traceSource, _useLocalStorage);
         }
       } catch (Exception ex) {
         SupervisorFeedback("AddDonation failed: " + ex.Message);
@@ -244,8 +244,8 @@ namespace Server.Services {
         if (callback == null)
           return;
 
-        var entrys = BlobStorageHelper.Load(FileNameDonations, _traceSource, _useLocalStorage);
-        callback.OnRequestDonations(entrys);
+        var entries = BlobStorageHelper.Load(FileNameDonations, _traceSource, _useLocalStorage);
+        callback.OnRequestDonations(entries);
       } catch (Exception ex) {
         SupervisorFeedback("RequestDonations failed: " + ex.Message);
         _traceSource.TraceEvent(TraceEventType.Error, 0, ex.ToString());
@@ -258,7 +258,7 @@ namespace Server.Services {
 
         var game = _games.FirstOrDefault(g => !g.Started && Equals(g.PlayerConfig, playerConfig) && g.Password == password);
         if (game != null)
-          count = game.GetNetworkPlayersSave().Count;
+          count = game.GetNetworkPlayersSafe().Count;
 
         callback.OnGetWaitingPlayerCount(count);
       } catch (Exception ex) {
@@ -269,8 +269,8 @@ namespace Server.Services {
 
     public void AddChecksum(string connectionId, int checksum) {
       try {
-        var caller = _playerMap.TryGetValue(connectionId, out var player);
-        if (!caller)
+        var callerFound = _playerMap.TryGetValue(connectionId, out var player);
+        if (!callerFound)
           return;
 
         player.Game.AddChecksum(player, checksum);
@@ -282,8 +282,8 @@ namespace Server.Services {
 
     public void AddLockStepTurnChange(string connectionId, TurnChange change) {
       try {
-        var caller = _playerMap.TryGetValue(connectionId, out var player);
-        if (!caller)
+        var callerFound = _playerMap.TryGetValue(connectionId, out var player);
+        if (!callerFound)
           return;
 
         player.Game.AddLockStepTurnChange(player, change);
@@ -296,8 +296,8 @@ namespace Server.Services {
     public void HeartBeat(string connectionId) {
       try {
         _traceSource.TraceEvent(TraceEventType.Information, 0, "HeartBeat received.");
-        var caller = _playerMap.TryGetValue(connectionId, out var player);
-        if (!caller)
+        var callerFound = _playerMap.TryGetValue(connectionId, out var player);
+        if (!callerFound)
           return;
 
         player.HeartBeat();
@@ -342,7 +342,7 @@ namespace Server.Services {
 
     private void RemoveLeftGames() {
       try {
-        var gamesToDelete = _games.Where(g => g.GetNetworkPlayersSave().All(player => player.ConnectionLost)).ToList();
+        var gamesToDelete = _games.Where(g => g.GetNetworkPlayersSafe().All(player => player.ConnectionLost)).ToList();
         foreach (var game in gamesToDelete) {
           _games.Remove(game);
         }
@@ -418,8 +418,8 @@ namespace Server.Services {
     public void LeaveGame(string connectionId) {
       _traceSource.TraceEvent(TraceEventType.Information, 0, "LeaveGame()");
 
-      var caller = _playerMap.TryGetValue(connectionId, out var player);
-      if (!caller)
+      var callerFound = _playerMap.TryGetValue(connectionId, out var player);
+      if (!callerFound)
         return;
 
       var game = player.Game;
@@ -440,7 +440,7 @@ namespace Server.Services {
     private bool IsMultiplayerGameAlive(string entry) {
       var nickName = HighscoreHelper.GetNickname(entry);
 
-      return _games.Any(g => g.GetNetworkPlayersSave().Any(p => p.Nickname == nickName));
+      return _games.Any(g => g.GetNetworkPlayersSafe().Any(p => p.Nickname == nickName));
     }
 
     private bool Equals(IList<PlayerDto> config1, ICollection<PlayerDto> config2) {
